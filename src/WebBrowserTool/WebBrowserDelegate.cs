@@ -1,0 +1,5 @@
+using System;
+namespace WebBrowserTool
+{
+    public delegate void NavButtonClicked(object sender, EventArgs e);
+}
