@@ -1,5 +1,0 @@
-using System;
-namespace WebBrowserTool
-{
-    public delegate void NavButtonClicked(object sender, EventArgs e);
-}
