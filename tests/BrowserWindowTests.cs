@@ -17,7 +17,7 @@ namespace WebBrowserTool.Tests
             {
                 WebBrowserPanel panel = Assert.Single(window.Controls.OfType<WebBrowserPanel>());
                 NavigationBar navigationBar = Assert.Single(panel.Controls.OfType<NavigationBar>());
-                Assert.Equal(5, navigationBar.Controls.OfType<NavigationButton>().Count());
+                Assert.Equal(6, navigationBar.Controls.OfType<NavigationButton>().Count());
                 Assert.Single(panel.Controls.OfType<NavigationStausBar>());
                 Assert.Contains(panel.BrowserEngine, panel.Controls.Cast<Control>());
             }

@@ -44,6 +44,7 @@ namespace WebBrowserTool
         private NavigationButton m_reloadButton = null;
         private NavigationButton m_stopButton = null;
         private NavigationButton m_printButton = null;
+        private NavigationButton m_homeButton = null;
 
         #endregion
 
@@ -147,6 +148,21 @@ namespace WebBrowserTool
                 m_printButton.TabIndex = 5;
             
 
+                //Home_Button
+                m_homeButton = new NavigationButton(
+                    ImageResources.HomeDisabled, ImageResources.HomeEnabled, ImageResources.HomeSelected);
+                //resize button to fit the image
+                m_homeButton.Size = new Size(ImageResources.HomeSelected.Width + 5,
+                    ImageResources.HomeSelected.Height + 5);
+                this.Controls.Add(m_homeButton);
+                m_homeButton.Location = new Point(m_nextControlXCoord, (this.Height - m_homeButton.Height) / 2);
+                m_nextControlXCoord = m_homeButton.Location.X + m_homeButton.Width + HOR_BUTTON_SPACING;
+                m_homeButton.Click += new EventHandler(m_homeButton_Click);
+                m_homeButton.NavButtonEnabled = true;
+                m_homeButton.ToolTipText = rm.GetString("IDS_Home", System.Globalization.CultureInfo.CurrentCulture);
+                m_homeButton.TabIndex = 6;
+            
+
                 //Banner
                 m_evritraBanner = new PictureBox();
                 m_evritraBanner.Image = ImageResources.EvritraMast;
@@ -236,7 +252,7 @@ namespace WebBrowserTool
         {
             get
             {
-                return m_backButton.Enabled;
+                return m_backButton.NavButtonEnabled;
             }
             set
             {
@@ -248,7 +264,7 @@ namespace WebBrowserTool
         {
             get
             {
-                return m_fwdButton.Enabled;
+                return m_fwdButton.NavButtonEnabled;
             }
 
             set
@@ -261,7 +277,7 @@ namespace WebBrowserTool
         {
             get
             {
-                return m_stopButton.Enabled;
+                return m_stopButton.NavButtonEnabled;
             }
 
             set

@@ -279,6 +279,7 @@ namespace WebBrowserTool
         void navigationPanel_HomeButtonClicked(object sender, EventArgs e)
         {
 			try{
+                m_WebBrowserEngine.GoHome();
 			}
             catch (Exception ex)
             {
