@@ -1,4 +1,6 @@
+using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
@@ -31,6 +33,22 @@ namespace WebBrowserTool.Tests
 
             buttons.Single(b => b.Text == text("IDS_Close")).PerformClick();
             Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
+        public void Diagnose_StartsTheConnectionWizard()
+        {
+            string started = Path.Combine(Path.GetTempPath(), "rundll32.args");
+            File.Delete(started);
+            using (NoInetForm form = new NoInetForm())
+            {
+                form.Show();
+                form.Controls.OfType<Button>().Single(b => b.Text == text("IDS_CONNECT_BUTTON_MSG")).PerformClick();
+                for (DateTime until = DateTime.Now.AddSeconds(10); !File.Exists(started) && DateTime.Now < until; )
+                    System.Threading.Thread.Sleep(50);
+            }
+            Assert.Equal("xwizards,RunWizard {7071ECA0-663B-4bc1-A1FA-B97F3B917C55} /z -ShowFinishPage",
+                File.ReadAllText(started).Trim());
         }
     }
 }

@@ -60,9 +60,9 @@ namespace WebBrowserTool
 
             bool isInetAlive = false;
 
-            try
+            foreach (string s in urlToTry)
             {
-                foreach (string s in urlToTry)
+                try
                 {
                     //List the IP address associated with a host name or IP address.
                     System.Net.IPHostEntry ipHostInfo = System.Net.Dns.GetHostEntry(s);
@@ -74,14 +74,14 @@ namespace WebBrowserTool
                         break;
                     }
                 }
-            }
-            catch(Exception e)
-            {
-                isInetAlive = false;
-                //log the error
-                ApplicationLogger.ApplicationLogger logger = new ApplicationLogger.ApplicationLogger(RegistrySetting.LoggingRegistryPath, RegistrySetting.LogDir);
-                //passing a msg that we want to be very sure we can dump to the log without exception
-                logger.LogExceptionBadMsg(e.Source, e.TargetSite.ToString(), e.Message);
+                catch(Exception e)
+                {
+                    isInetAlive = false;
+                    //log the error
+                    ApplicationLogger.ApplicationLogger logger = new ApplicationLogger.ApplicationLogger(RegistrySetting.LoggingRegistryPath, RegistrySetting.LogDir);
+                    //passing a msg that we want to be very sure we can dump to the log without exception
+                    logger.LogExceptionBadMsg(e.Source, e.TargetSite.ToString(), e.Message);
+                }
             }
 
             return isInetAlive;
