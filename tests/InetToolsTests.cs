@@ -22,7 +22,7 @@ namespace WebBrowserTool.Tests
         }
 
         /// <summary>
-        /// Answer page.html with a page and anything else with 404, until the server stops
+        /// Answer page.html with a page, chunked.html with a chunked page and anything else with 404, until the server stops
         /// </summary>
         private static void serve(HttpListener server)
         {
@@ -35,6 +35,12 @@ namespace WebBrowserTool.Tests
                     {
                         byte[] page = System.Text.Encoding.UTF8.GetBytes("<html></html>");
                         context.Response.ContentLength64 = page.Length;
+                        context.Response.OutputStream.Write(page, 0, page.Length);
+                    }
+                    else if (context.Request.Url.AbsolutePath == "/chunked.html")
+                    {
+                        byte[] page = System.Text.Encoding.UTF8.GetBytes("<html></html>");
+                        context.Response.SendChunked = true;
                         context.Response.OutputStream.Write(page, 0, page.Length);
                     }
                     else
@@ -51,7 +57,7 @@ namespace WebBrowserTool.Tests
         }
 
         [Fact]
-        public void IsWebResourceAvailable_TrueForAServedPage_FalseAndLoggedFor404()
+        public void IsWebResourceAvailable_TrueForAServedOrChunkedPage_FalseAndLoggedFor404()
         {
             TcpListener freePort = new TcpListener(IPAddress.Loopback, 0);
             freePort.Start();
@@ -64,6 +70,7 @@ namespace WebBrowserTool.Tests
             try
             {
                 Assert.True(InetTools.IsWebResourceAvailable(prefix + "page.html"));
+                Assert.True(InetTools.IsWebResourceAvailable(prefix + "chunked.html"));
                 string log = logged(delegate { Assert.False(InetTools.IsWebResourceAvailable(prefix + "missing.html")); });
                 Assert.Contains("404", log);
             }

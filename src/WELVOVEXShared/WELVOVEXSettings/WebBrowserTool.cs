@@ -49,9 +49,16 @@ namespace WebBrowserTool
             catch (Exception er)
             {
                 // Write to the log file will fail if there is no event source existed so need to create resource first 
-                if (!(EventLog.SourceExists(er.Source)))
-                    EventLog.CreateEventSource(er.Source, er.Message);
-                EventLog.WriteEntry(er.Source, er.Message);
+                try
+                {
+                    if (!(EventLog.SourceExists(er.Source)))
+                        EventLog.CreateEventSource(er.Source, "Application");
+                    EventLog.WriteEntry(er.Source, er.Message);
+                }
+                catch (Exception)
+                {
+                    //without rights to the event log there is nowhere left to report to
+                }
             }
 
             #endregion

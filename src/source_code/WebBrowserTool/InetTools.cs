@@ -29,7 +29,7 @@ namespace WebBrowserTool
                 httpWebReq = (HttpWebRequest)WebRequest.Create(netAddress);
                 httpWebResp = (HttpWebResponse)httpWebReq.GetResponse();
                 httpWebReq.Abort();
-                if (httpWebResp.StatusCode == HttpStatusCode.OK && httpWebResp.ContentLength > -1)
+                if (httpWebResp.StatusCode == HttpStatusCode.OK)
                 {
                     isUrlAvailable = true;
                 }

@@ -34,8 +34,15 @@ namespace WebBrowserTool
             }
             catch (Exception exCore)
             {
-                if (!EventLog.SourceExists(exCore.Source)) EventLog.CreateEventSource(exCore.Source, exCore.Message);
-                EventLog.WriteEntry(exCore.Source, exCore.Message);
+                try
+                {
+                    if (!EventLog.SourceExists(exCore.Source)) EventLog.CreateEventSource(exCore.Source, "Application");
+                    EventLog.WriteEntry(exCore.Source, exCore.Message);
+                }
+                catch (Exception)
+                {
+                    //without rights to the event log there is nowhere left to report to
+                }
             }
 
             try

@@ -51,10 +51,17 @@ namespace WebBrowserTool
             }
             catch (Exception ex)
             {
-                if (!System.Diagnostics.EventLog.SourceExists(ex.Source))
-                    System.Diagnostics.EventLog.CreateEventSource(ex.Source, ex.Message);
+                try
+                {
+                    if (!System.Diagnostics.EventLog.SourceExists(ex.Source))
+                        System.Diagnostics.EventLog.CreateEventSource(ex.Source, "Application");
 
-                System.Diagnostics.EventLog.WriteEntry(ex.Source, ex.Message);
+                    System.Diagnostics.EventLog.WriteEntry(ex.Source, ex.Message);
+                }
+                catch (Exception)
+                {
+                    //without rights to the event log there is nowhere left to report to
+                }
             }
 
             m_disabledImage = disabledImage;
