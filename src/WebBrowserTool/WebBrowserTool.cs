@@ -89,7 +89,7 @@ namespace WebBrowserTool
                 m_navigationProgress.Width = 100;
                 m_navigationProgress.Minimum = 0;
                 m_navigationProgress.Maximum = 100;
-                m_statusTextLabel.Width = Convert.ToInt32((this.Width - (m_securityLevelLabel.Width + m_navigationProgress.Width + 30)));
+                m_statusTextLabel.Width = this.Width - (m_securityLevelLabel.Width + m_navigationProgress.Width + 30);
                 m_seperator1 = new ToolStripSeparator();
                 m_seperator1.Anchor = AnchorStyles.Right;
                 m_seperator2 = new ToolStripSeparator();
